@@ -15,7 +15,7 @@ namespace ProcessList
         {
             try
             {
-                LinqScript linqScript = new LinqScript("Test", linqExpression, new string[] { "System.Core.dll", "mscorlib.dll", "system.dll", "ProcessList.exe", "System.Windows.Forms.dll" });
+                LinqScript linqScript = new LinqScript("Test", linqExpression, new string[] { "System.Core.dll", "mscorlib.dll", "System.dll", "ProcessList.exe", "System.Windows.Forms.dll" });
                 var objResults = linqScript.Run();
                 
                 IEnumerable list = (IEnumerable)objResults;

@@ -33,7 +33,7 @@ namespace ProcessList
             // A file in the working directory replaces only the body of Output, so its text must
             // be valid statements that can use the parameter _process.
             string sProcessOutputCodeDefinition = File.Exists(sFilename) ? File.ReadAllText(sFilename) : "Console.WriteLine(_process);";
-            OutputScript outputScript = new OutputScript("ProcessOutput", sProcessOutputCodeDefinition, new string[] { "System.Core.dll", "mscorlib.dll", "system.dll", "ProcessList.exe", "System.Windows.Forms.dll" });
+            OutputScript outputScript = new OutputScript("ProcessOutput", sProcessOutputCodeDefinition, new string[] { "System.Core.dll", "mscorlib.dll", "System.dll", "ProcessList.exe", "System.Windows.Forms.dll" });
             // OutputScript.Run only creates the instance, so nothing is printed here.
             processOutputScript = (IScript)outputScript.Run();
         }
