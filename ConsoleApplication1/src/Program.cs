@@ -15,14 +15,11 @@ namespace ConsoleApplication1
             {
                 return;
             }
-            Process[] oProc;
-
-            oProc = Process.GetProcesses();
+            Process[] oProc = Process.GetProcesses();
 
             for (int i = 0; i < oProc.Length; i++)
             {
-                Process p;
-                p = oProc[i];
+                Process p = oProc[i];
                 // Contains is ordinal and case-sensitive, so "note" will not match "Notepad"; an
                 // empty argument matches every process.
                 if (p.ProcessName.Contains(args[0]))
