@@ -16,9 +16,7 @@ namespace ProcessList
             try
             {
                 LinqScript linqScript = new LinqScript("Test", linqExpression, new string[] { "System.Core.dll", "mscorlib.dll", "System.dll", "ProcessList.exe", "System.Windows.Forms.dll" });
-                var objResults = linqScript.Run();
-                
-                IEnumerable list = (IEnumerable)objResults;
+                IEnumerable list = (IEnumerable)linqScript.Run();
                 // Each element is cast to Process, so a query that selects any other type throws
                 // here and ends the loop.
                 foreach (Process process in list)

@@ -42,9 +42,7 @@ namespace ProcessList
         {
             IScript srcObj = m_CompilerResults.CompiledAssembly.CreateInstance("MyProgram." + m_sName) as IScript;
             // The node is not read by the generated code.
-            var objResults = srcObj.Run(new CNode("egal"));
-            
-            return objResults;
+            return srcObj.Run(new CNode("egal"));
         }
     }
 }

@@ -55,7 +55,7 @@ namespace ProcessList
                     }
 
                     // The first argument is the query, or the file name in LINQ_FILE mode.
-                    var Results = consoleAction[MATCH_MODE].Match(args[0]);
+                    consoleAction[MATCH_MODE].Match(args[0]);
 
                     // Waits for a key so the console window stays open.
                     Console.ReadKey();
